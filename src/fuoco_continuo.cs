@@ -1,0 +1,11 @@
+using UnityEngine;
+using Vuforia;
+
+public class fuoco_continuo : MonoBehaviour
+{
+    void OnVuforiaStarted()
+    {
+        CameraDevice.Instance.SetFocusMode(
+            CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO);
+    }
+}
