@@ -282,7 +282,7 @@ void crea_barra_sopra()
 	{
     // With no error, errore_connessione is 0 and the panel sits at y = 30, out of view; with any
     // error value it comes to y = 0.
-    errore_mesh.transform.position = new Vector3(0.288f, (1 - errore_connessione) * 30, 1);
+    errore_mesh.transform.position = new Vector3(0.288f, errore_connessione == 0 ? 30 : 0, 1);
     errore_mesh_testo.transform.localEulerAngles = new Vector3(0, 0, 0);
     float zz = 0.9f;
     errore_mesh.transform.localScale = new Vector3(zz, zz * 0.5f, zz);

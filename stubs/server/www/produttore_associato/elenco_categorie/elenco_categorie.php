@@ -1,0 +1,8 @@
+elenco categorie
+Divani
+$divani.jpg
+Tavoli
+$tavoli.jpg
+Sedie
+Letti
+$letti.jpg

@@ -1,0 +1,4 @@
+#Letto Sereno
+letti/letto_sereno
+Letto matrimoniale
+$letto_sereno.jpg
