@@ -275,6 +275,7 @@ public class GUI_2d_scroll : MonoBehaviour
 				float hypotenuse_diff = current_distance2 - current_distance_old2;
 
 				AngleDifference(angolo1,angolo1o);
+				pos_ry_oggetto=pos_ry_oggetto+v_float5;
 
 
 				scalatura_oggetto=scalatura_oggetto+hypotenuse_diff*0.001f ;
@@ -286,8 +287,7 @@ public class GUI_2d_scroll : MonoBehaviour
 
 	}
 	/// <summary>
-	/// Result is left in v_float5, not returned; the caller does not use it, so pinch rotation has
-	/// no effect on the model.
+	/// Result is left in v_float5, not returned; the caller adds it to the model's rotation.
 	/// </summary>
 	void AngleDifference( float angle1, float angle2)
 	{

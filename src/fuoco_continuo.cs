@@ -3,6 +3,11 @@ using Vuforia;
 
 public class fuoco_continuo : MonoBehaviour
 {
+    void Start()
+    {
+        VuforiaARController.Instance.RegisterVuforiaStartedCallback(OnVuforiaStarted);
+    }
+
     void OnVuforiaStarted()
     {
         CameraDevice.Instance.SetFocusMode(

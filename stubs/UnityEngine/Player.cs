@@ -85,7 +85,7 @@ namespace UnityEngine
                 if (c.wakeFrame <= Time.frameCount && coroutines.Contains(c)) Step(c);
             GUI.drawn.Clear();
             foreach (var b in behaviours)
-                if (b != null && b.enabled) Send(b, "OnGUI");
+                if (b != null && b.enabled) { GUI.color = Color.white; GUI.skin = null; Send(b, "OnGUI"); }
             var started = sceneStarted.ToList();
             sceneStarted.Clear();
             foreach (var cb in started) Run(cb, "Vuforia started callback");
@@ -206,7 +206,7 @@ namespace UnityEngine
             if (r != null) s.Append(" material ").Append(r.sharedMaterial);
             var mesh = o.GetComponent<MeshFilter>()?.mesh;
             if (mesh != null && mesh.vertices.Length > 0) s.Append($" mesh {mesh.vertices.Length} vertices {mesh.triangles.Length / 3} triangles");
-            s.Append(" at ").Append(o.transform.position).Append(" scale ").Append(o.transform.localScale);
+            s.Append(" at ").Append(o.transform.position).Append(" angles ").Append(o.transform.localEulerAngles).Append(" scale ").Append(o.transform.localScale);
             var c = o.GetComponent<Collider>();
             var cam = Camera.main;
             if (c != null && cam != null)
