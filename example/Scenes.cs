@@ -37,6 +37,8 @@ public static class Scenes
             plane.AddComponent<PlaneManager>();
             Child("riferimento_3d", plane);
         });
+        Host.RegisterScene("logins", () =>
+            Camera("Main Camera", new Vector3(0, 0, -1.5f), Vector3.zero).AddComponent<logins_struttura>().path = server + "DataBaseTest/");
         Host.RegisterScene("reset", () => new GameObject("reset").AddComponent<reset>());
         Host.RegisterScene("menu_principale_reset", () => new GameObject("reset_menu").AddComponent<reset_menu>());
         Host.RegisterScene("youtube", () =>

@@ -17,7 +17,7 @@ public class logins_struttura : MonoBehaviour
 	public float umo_x, umo_y, umo_z;
 	
 	private string errore_registrazione_utente;
-	private string path = "https://www.scoreserver.example/DataBaseTest/";
+	public string path = "https://www.scoreserver.example/DataBaseTest/";
 	
 	public GUISkin skin_scrittura;
 	private TextAsset asset;
@@ -93,12 +93,7 @@ public class logins_struttura : MonoBehaviour
 	
 	
 	
-	void Start()
-	{
-		StartCoroutine(login_php("B", "C"));
-	}
-	
-void Start2 ()
+void Start ()
 	{      StartCoroutine(login_php("B", "C"));
 	
 		PlayerPrefs.SetInt("logins_corretto",0);
@@ -127,7 +122,7 @@ void Start2 ()
 	
 	private int dato=0;
 	
-	void Update2 ()
+	void Update ()
 	{
 		if(kongregate_attivo==0)
 		{
