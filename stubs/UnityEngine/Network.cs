@@ -112,17 +112,13 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequest
     {
-        public string url;
-        public string error;
-        public AssetBundle assetBundle;
+        string url;
 
         public static UnityWebRequest GetAssetBundle(string uri, uint crc) => new UnityWebRequest { url = uri };
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var www = new WWW(url);
-            error = www.error;
-            if (error == null) assetBundle = www.assetBundle;
+            new WWW(url);
             return new UnityWebRequestAsyncOperation();
         }
     }

@@ -118,7 +118,6 @@ namespace UnityEngine
                 value?.children.Add(this);
             }
         }
-        public int childCount => children.Count;
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         internal M4 World => (_parent == null ? M4.Identity : _parent.World) * M4.TRS(localPosition, localEulerAngles, localScale);

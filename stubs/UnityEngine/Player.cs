@@ -139,14 +139,13 @@ namespace UnityEngine
             GUI.focus = new Vector2(frames[0][0].x, Screen.height - frames[0][0].y);
             for (int k = 0; k < frames.Length; k++)
             {
-                Input.touches = frames[k].Select((p, i) => new Touch { position = p, fingerId = i, phase = k == 0 ? TouchPhase.Began : TouchPhase.Moved }).ToArray();
+                Input.touches = frames[k].Select(p => new Touch { position = p, phase = k == 0 ? TouchPhase.Began : TouchPhase.Moved }).ToArray();
                 Input.held = true;
-                Input.down = k == 0;
                 Input.pos = frames[k][0];
                 Frame();
             }
-            Input.touches = Input.touches.Select(t => new Touch { position = t.position, fingerId = t.fingerId, phase = TouchPhase.Ended }).ToArray();
-            Input.held = Input.down = false;
+            Input.touches = Input.touches.Select(t => new Touch { position = t.position, phase = TouchPhase.Ended }).ToArray();
+            Input.held = false;
             Input.up = true;
             Frame();
             Input.touches = new Touch[0];
@@ -227,7 +226,6 @@ namespace UnityEngine
     public struct Touch
     {
         public Vector2 position;
-        public int fingerId;
         public TouchPhase phase;
     }
 
@@ -236,7 +234,7 @@ namespace UnityEngine
     public static class Input
     {
         internal static Touch[] touches = new Touch[0];
-        internal static bool held, down, up;
+        internal static bool held, up;
         internal static Vector2 pos;
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 
@@ -244,7 +242,6 @@ namespace UnityEngine
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => touches[index];
         public static bool GetMouseButton(int button) => button == 0 && held;
-        public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
         public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
