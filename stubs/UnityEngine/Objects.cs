@@ -133,7 +133,6 @@ namespace UnityEngine
         public Vector3 InverseTransformPoint(Vector3 p) => WorldInverse.Point(p);
 
         internal void CopyFrom(Transform t) { localPosition = t.localPosition; localEulerAngles = t.localEulerAngles; localScale = t.localScale; }
-        internal override Component CloneFor() => throw new InvalidOperationException();
     }
 
     public class Behaviour : Component
