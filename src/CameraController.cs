@@ -13,4 +13,10 @@ public class CameraController : MonoBehaviour
 		GetComponent<Renderer>().material.mainTexture = webcamTexture; 
 		webcamTexture.Play();
 	}
+
+	void OnDestroy()
+	{
+		// Releases the device camera when the object or its scene goes.
+		webcamTexture.Stop();
+	}
 }

@@ -212,9 +212,9 @@ public class GUI_2d_scroll : MonoBehaviour
 		if (numero_elenco_tipologia<rapporto_divisione) {
 			pos_x_scroll=0;
 		} else {
-			// Clamps the scroll so the last items stay reachable; with 12 items and 240 px cells
-			// the limit is -240*(12-4) = -1920.
-			float minore_di=-divisione_x*(numero_elenco_tipologia-4);
+			// Clamps the scroll so the last item ends at the right edge; with 12 items and 8 cells
+			// of 240 px the limit is -240*(12-8) = -960.
+			float minore_di=-divisione_x*(numero_elenco_tipologia+1-rapporto_divisione);
 			if (pos_x_scroll<minore_di) {
 				pos_x_scroll=minore_di;
 			}
@@ -863,7 +863,12 @@ public class GUI_2d_scroll : MonoBehaviour
 								Debug.Log ("dentrooo " + num);
 								if (Input.GetMouseButtonUp (0)) {
 									toccato_colore = num;
-
+									if (toccato_colore!=toccato_colore_old) {
+										che_colore_toccato=toccato_colore;
+										entrata_lettura = 10;
+										carica_oggetto_3d(1);
+										toccato_colore_old=toccato_colore;
+									}
 								}
 							}
 						}

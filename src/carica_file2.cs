@@ -18,7 +18,7 @@ public class carica_file2 : MonoBehaviour
     float angolo_y_rotazione = 0;
 
 
-    GameObject[] oggetto_base = new GameObject[40];
+    GameObject[] oggetto_base = new GameObject[1000];
     public string[] nome_parent = new string[1000];
     string[] che_parent = new string[1000];
     string[] percorso_parent = new string[1000];
@@ -31,7 +31,7 @@ public class carica_file2 : MonoBehaviour
     int assets_bundle_carica;
     private float scala_generale_oggetti_3d = 1000;
 
-    Material[] materiali_oggetti = new Material[30];
+    Material[] materiali_oggetti = new Material[100];
     string[] nome_materiale = new string[100];
     public int sto_caricando_il_materiale = 0;
     int esiste_materiale = -1;
@@ -147,12 +147,13 @@ public class carica_file2 : MonoBehaviour
         {
             Debug.Log(string.Empty + uri);
             errore_carica2 = "Manca il file 3D";
+            www.Dispose();
         }
         else
         {
             if (www.isDone)
             {
-                for (int h = 0; h <= 30; h++) { percorso_parent[h] = string.Empty; nome_parent[h] = string.Empty; }
+                for (int h = 0; h <= 999; h++) { percorso_parent[h] = string.Empty; nome_parent[h] = string.Empty; }
                 // Retrieve the AssetBundle that contains the object
                 AssetBundle bundle = www.assetBundle;
                 AssetBundleRequest bundleRequest = bundle.LoadAssetAsync(nome_file_mesh, typeof(GameObject));
@@ -217,7 +218,8 @@ public class carica_file2 : MonoBehaviour
     }
     public IEnumerator carica_file_material(int numero, string nome_file,int fase)
     {
-        string uri = path + nome_percorso_file + nome_parent[numero] + numero_colore + ".unity3d";
+        int colore = numero_colore;
+        string uri = path + nome_percorso_file + nome_parent[numero] + colore + ".unity3d";
        cerca_nome_materiale(uri);
         sto_caricando_il_materiale = 1;
         if (esiste_materiale == -1)
@@ -228,16 +230,17 @@ public class carica_file2 : MonoBehaviour
             yield return www;
             if (www.error != null)
             {
-                Debug.Log("mancano i file :" + nome_parent[numero] + numero_colore);
-                Debug.Log("mancano i file :" + path + nome_percorso_file + nome_parent[numero] + numero_colore + ".unity3d");
+                Debug.Log("mancano i file :" + nome_parent[numero] + colore);
+                Debug.Log("mancano i file :" + uri);
                 sto_caricando_il_materiale = 2;
+                www.Dispose();
             }
             else
             {
               if(www.isDone && www != null)
                 {
                     AssetBundle bundle_material = www.assetBundle;
-                    AssetBundleRequest bundleRequest_material = bundle_material.LoadAssetAsync(nome_file + numero_colore, typeof(Material));
+                    AssetBundleRequest bundleRequest_material = bundle_material.LoadAssetAsync(nome_file + colore, typeof(Material));
                     
 
                     yield return bundleRequest_material;
@@ -260,7 +263,7 @@ public class carica_file2 : MonoBehaviour
                                     g = 1000;
                                 }
                             }
-                            materiali_oggetti[esiste] = ok;
+                            if (esiste > -1) { materiali_oggetti[esiste] = ok; }
                             oggetto_base[numero].GetComponent<Renderer>().material = ok;
                         }
                         www.Dispose(); www = null;

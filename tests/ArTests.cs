@@ -103,6 +103,9 @@ public class ArTests
         Assert.True(Drawn("\"Materiale in caricamento\""));
         Host.Frames(3);
         Assert.Equal("seduta2", Material("seduta"));
+        Host.Tap(96, 667);
+        Host.Frames(3);
+        Assert.Equal("seduta3", Material("seduta"));
         Host.Tap(1700, 804);
         Host.Frames(3);
         Host.Tap(288, 859);
@@ -170,11 +173,28 @@ public class ArTests
     }
 
     [Fact]
-    public void VuforiaSetsContinuousFocusAndTheCameraQuadShowsTheDeviceCamera()
+    public void VuforiaSetsContinuousFocusAndTheCameraQuadShowsTheDeviceCameraUntilTheSceneGoes()
     {
         Ar();
         Host.Frame();
         Assert.True(Catalogue.Printed("SetFocusMode FOCUS_MODE_CONTINUOUSAUTO"));
         Assert.Equal("WebCamTexture", Catalogue.Get<Renderer>("ARCamera/quad_camera_render").sharedMaterial.mainTexture.name);
+        Assert.False(Catalogue.Printed("WebCamTexture.Stop"));
+        Host.StartScene("reset");
+        Assert.True(Catalogue.Printed("WebCamTexture.Stop"));
+    }
+
+    [Fact]
+    public void EachOfAHundredAndOnePartsGetsItsMaterial()
+    {
+        var parts = Enumerable.Range(0, 101).Select(i => "p" + i).ToArray();
+        using var server = Catalogue.Serve(out string url, parts.Select(p => ("oggetti_3d_android/molti/" + p + "1.unity3d", "material " + p + "1 1 1 1 1"))
+            .Append(("oggetti_3d_android/molti/modello.unity3d", "object modello\n " + string.Join("\n ", parts)))
+            .Append(("elenco_prodotti/elenco_Molti.php", "#Molti\nmolti/modello\n")).ToArray());
+        Program.Run("ar");
+        PlayerPrefs.SetString("path", url);
+        PlayerPrefs.SetString("nome_tipologia", "Molti");
+        Host.Frames(6);
+        Assert.Equal(parts.Select(p => p + "1"), parts.Select(Material));
     }
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -26,6 +27,23 @@ public static class Catalogue
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         return port;
+    }
+
+    /// <summary>A server of its own on a temporary root with these files; a file with no text is copied
+    /// from the sample catalogue.</summary>
+    public static ReplacementServer Serve(out string url, params (string path, string text)[] files)
+    {
+        string root = Directory.CreateTempSubdirectory().FullName;
+        foreach (var (path, text) in files)
+        {
+            string file = Path.Combine(root, path);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            if (text == null) File.Copy(Path.Combine(System.AppContext.BaseDirectory, "www", path), file);
+            else File.WriteAllText(file, text);
+        }
+        int port = FreePort();
+        url = "http://127.0.0.1:" + port + "/";
+        return new ReplacementServer(port, root);
     }
 
     /// <summary>An address where no server listens.</summary>

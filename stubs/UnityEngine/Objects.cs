@@ -85,6 +85,7 @@ namespace UnityEngine
 
         internal void DestroyTree()
         {
+            if (Host.objects.Contains(this)) foreach (var b in components.OfType<MonoBehaviour>().ToList()) Host.Send(b, "OnDestroy");
             foreach (var child in transform.children.ToList()) child.gameObject.DestroyTree();
             destroyed = true;
             foreach (var c in components) c.destroyed = true;
@@ -274,6 +275,7 @@ namespace UnityEngine
     {
         public WebCamTexture() { name = "WebCamTexture"; width = 640; height = 480; }
         public void Play() => Host.Print("WebCamTexture.Play");
+        public void Stop() => Host.Print("WebCamTexture.Stop");
     }
 
     public class TextAsset : Object
