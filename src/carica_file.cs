@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.IO;
+using System.Globalization;
 
 public class carica_file : MonoBehaviour
 {
@@ -103,7 +104,7 @@ public class carica_file : MonoBehaviour
             if (nome_oggetto_riferimento[g] != string.Empty)
             {
                 Debug.Log(g + " " + nome_oggetto_riferimento[g] + " " + nome_texture[g]);
-                materiale_text[g] = new Material(Shader.Find("Standard")); 
+                materiale_text[g] = obj_new[g].GetComponent<Renderer>().material;
                 obj_new[g].GetComponent<Renderer>().material.EnableKeyword("_SPECULARHIGHLIGHTS_OFF");
                 obj_new[g].GetComponent<Renderer>().material.SetFloat("_SpecularHighlights",0);
 
@@ -172,13 +173,13 @@ public class carica_file : MonoBehaviour
                     string smooth_uso = reader.ReadLine();
                     string forza_fresnel = reader.ReadLine();
                     string fresnel_uso = reader.ReadLine();
-                    forza_bump[j] = float.Parse(reader.ReadLine());
-                    forza_ao[j] = float.Parse(reader.ReadLine());
-                    forza_parallax[j] = float.Parse(reader.ReadLine());
-                    colore_r[j] = float.Parse(reader.ReadLine());
-                    colore_g[j] = float.Parse(reader.ReadLine());
-                    colore_b[j] = float.Parse(reader.ReadLine());
-                    colore_a[j] = float.Parse(reader.ReadLine());
+                    forza_bump[j] = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    forza_ao[j] = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    forza_parallax[j] = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    colore_r[j] = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    colore_g[j] = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    colore_b[j] = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    colore_a[j] = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
 
                     numero_vertici = int.Parse(reader.ReadLine());
                     numero_tria = int.Parse(reader.ReadLine());
@@ -187,13 +188,13 @@ public class carica_file : MonoBehaviour
                         reader.Close();
                         throw new InvalidDataException("Numero di vertici o triangoli non valido: " + numero_vertici + " " + numero_tria);
                     }
-                    f1 = float.Parse(reader.ReadLine());
-                    f2 = float.Parse(reader.ReadLine());
-                    f3 = float.Parse(reader.ReadLine());
+                    f1 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    f2 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    f3 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
 
-                    f4 = float.Parse(reader.ReadLine());
-                    f5 = float.Parse(reader.ReadLine());
-                    f6 = float.Parse(reader.ReadLine());
+                    f4 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    f5 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    f6 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
                     {
                         obj_new[j] = Instantiate(Resources.Load("cubo")) as GameObject;
                         obj_new[j].name = string.Empty + nome_oggetto;
@@ -209,11 +210,11 @@ public class carica_file : MonoBehaviour
 
                         for (int v = 0; v < numero_vertici; v++)
                         {
-                            float f7 = float.Parse(reader.ReadLine());
-                            float f8 = float.Parse(reader.ReadLine());
-                            float f9 = float.Parse(reader.ReadLine());
-                            float f10 = float.Parse(reader.ReadLine());
-                            float f11 = float.Parse(reader.ReadLine());
+                            float f7 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                            float f8 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                            float f9 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                            float f10 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                            float f11 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
                             vertices0[v] = new Vector3(f7, f8, f9);
                             uv0[v] = new Vector2(f10, f11);
                         }
@@ -247,12 +248,12 @@ public class carica_file : MonoBehaviour
                     assegna_parent(j, che_parent);
 
                     
-                    f1 = float.Parse(reader.ReadLine());
-                    f2 = float.Parse(reader.ReadLine());
-                    f3 = float.Parse(reader.ReadLine());
-                    f4 = float.Parse(reader.ReadLine());
-                    f5 = float.Parse(reader.ReadLine());
-                    f6 = float.Parse(reader.ReadLine());
+                    f1 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    f2 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    f3 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    f4 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    f5 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
+                    f6 = float.Parse(reader.ReadLine(), CultureInfo.InvariantCulture);
                     obj_new[j].transform.localPosition = new Vector3(f1, f2, f3);
                     obj_new[j].transform.localEulerAngles = new Vector3(f4, f5, f6);
                 }
@@ -269,7 +270,7 @@ public class carica_file : MonoBehaviour
         if (rif != null)
         {
             script_gui.modello_caricato = 0;
-            if(quante_texture_caricate >= quante_texture && quante_texture_caricate > 0 )
+            if(quante_texture_caricate >= quante_texture)
             {
                 script_gui.modello_caricato = 1;
             }
@@ -361,7 +362,7 @@ public class carica_file : MonoBehaviour
                 materiale_text[num].SetTexture("_OcclusionMap", www.texture);
                 if (ogg != null)
                 {
-                    ogg.GetComponent<Renderer>().material.SetFloat("_OcclusionStrength", forza_ao);
+                    materiale_text[num].SetFloat("_OcclusionStrength", forza_ao);
                 }
             }
         }
@@ -380,7 +381,7 @@ public class carica_file : MonoBehaviour
                 materiale_text[num].SetTexture("_ParallaxMap", www.texture);
                 if (ogg != null)
                 {
-                    ogg.GetComponent<Renderer>().material.SetFloat("_Parallax", forza_parallax);
+                    materiale_text[num].SetFloat("_Parallax", forza_parallax);
                 }
 
                 }

@@ -1,4 +1,4 @@
-using System.IO;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -13,7 +13,11 @@ public class MnzTests
     [Fact]
     public void TheTextModelIsBuiltWithItsNodesMeshesAndTexturesAndTurnsWithTheArrows()
     {
-        Catalogue.Run("menu_principale", "frames:3", "tap:avvia", "frames:3", "tap:lista 0", "frames:6", "tap:lista 1", "frames:12", "mnz:mnz/,poltrona", "frames:1");
+        // The model's numbers have decimal points, read the same under a locale with a decimal comma.
+        var locale = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("it-IT");
+        try { Catalogue.Run("menu_principale", "frames:3", "tap:avvia", "frames:3", "tap:lista 0", "frames:6", "tap:lista 1", "frames:12", "mnz:mnz/,poltrona", "frames:1"); }
+        finally { CultureInfo.CurrentCulture = locale; }
         Assert.True(Drawn("\"Modello in caricamento\""));
         var schienale = GameObject.Find(Root + "/seduta/perno/schienale");
         Assert.Equal("perno", schienale.transform.parent.name);
@@ -29,6 +33,7 @@ public class MnzTests
         var seduta = Catalogue.Get<Renderer>(Root + "/seduta").sharedMaterial;
         Assert.Equal("poltrona_colore1.jpg", seduta.mainTexture.name);
         Assert.Equal("poltrona_ao.jpg", seduta.GetTexture("_OcclusionMap").name);
+        Assert.Equal(new Color(0.9f, 0.8f, 0.7f, 1), seduta.color);
         Assert.Equal(1, GameObject.Find("ARCamera").GetComponent<GUI_2d_scroll>().modello_caricato);
         Assert.False(Drawn("Modello in caricamento"));
         Host.Key(KeyCode.LeftArrow, 2);
@@ -43,16 +48,28 @@ public class MnzTests
     [InlineData("mnz 1\nrotto\n100\n", "Numero di oggetti non valido: 100")]
     public void ABrokenModelStopsWithItsErrorPrinted(string model, string error)
     {
-        string root = Directory.CreateTempSubdirectory().FullName;
-        Directory.CreateDirectory(Path.Combine(root, "oggetti_3d"));
-        File.WriteAllText(Path.Combine(root, "oggetti_3d", "rotto.php"), model);
-        int port = Catalogue.FreePort();
-        using var server = new ReplacementServer(port, root);
-        Program.Run("ar");
-        PlayerPrefs.SetString("path", "http://127.0.0.1:" + port + "/");
-        Host.Frame();
-        Loader().StartCoroutine(Loader().leggi_data_mnz("", "rotto"));
-        Host.Frame();
+        using var server = Load(model);
         Assert.True(Catalogue.Printed("System.IO.InvalidDataException: " + error));
+    }
+
+    [Fact]
+    public void AModelWithoutTexturesIsLoadedAtOnce()
+    {
+        using var server = Load("mnz 1\nnudo\n0\nseduta\nnudo(Clone)\n\n\n\n\n0\n0\n0\n0\n0\n0\n0\n0\n1\n1\n0\n1\n1\n1\n1\n0\n0\n0\n0\n0\n0\n0\n0\n\n\n");
+        Assert.NotNull(GameObject.Find("PlaneManager/riferimento_3d/nudo(Clone)/seduta"));
+        Host.Frame();
+        Assert.Equal(1, GameObject.Find("ARCamera").GetComponent<GUI_2d_scroll>().modello_caricato);
+    }
+
+    // The model file, served on its own, read by the AR view's carica_file.
+    static ReplacementServer Load(string model)
+    {
+        var server = Catalogue.Serve(out string url, ("oggetti_3d/modello.php", model));
+        Program.Run("ar");
+        PlayerPrefs.SetString("path", url);
+        Host.Frame();
+        Loader().StartCoroutine(Loader().leggi_data_mnz("", "modello"));
+        Host.Frame();
+        return server;
     }
 }
