@@ -1216,8 +1216,8 @@ public class GUI_2d_scroll : MonoBehaviour
 								if (trovato_colore==-1) {
 									// Features take 10 slots per product, so slot 0 of product n
 									// is index n*10; carica_oggetto_3d reads that slot as the
-									// model path.
-									if (sLine != "" && contanumeroverticale + 1 + (numero_elenco_tipologia * 10) < oggetto_lista_verticale_caratteristiche_str.Length) {
+									// model path. Lines past the tenth are dropped.
+									if (sLine != "" && contanumeroverticale < 9 && contanumeroverticale + 1 + (numero_elenco_tipologia * 10) < oggetto_lista_verticale_caratteristiche_str.Length) {
 										contanumeroverticale = contanumeroverticale + 1;
 										oggetto_lista_verticale_caratteristiche_str [contanumeroverticale + (numero_elenco_tipologia * 10)] = sLine;
 									}

@@ -115,6 +115,8 @@ IEnumerator carica_image(string path2)
 		else
 		{
 		partenza=1;		
+		www.Dispose();
+		Destroy(tex);
 		tex = Resources.Load("altro/no_connection") as Texture2D;
 		ogg.GetComponent<Renderer>().material.mainTexture=tex;
 		errore=1;

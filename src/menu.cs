@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using UnityEngine.XR;
 using System.Linq;
+using System.Globalization;
 
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -47,8 +48,8 @@ public class menu : MonoBehaviour
 	public string path = "https://www.galbevia.example/produttore_associato/";
 	string[] elenco_generale = new string[500];
 	string[] elenco_generale_path_texture = new string[500];
-	Material[] elenco_generale_texture = new Material[50];
-	int[] elenco_generale_texture_caricata = new int[50];
+	Material[] elenco_generale_texture = new Material[300];
+	int[] elenco_generale_texture_caricata = new int[300];
 
 	string[] elenco_tipologia = new string[500];
 	string[] elenco_tipologia_path_texture = new string[500];
@@ -83,7 +84,7 @@ public class menu : MonoBehaviour
 
 	float tempo_colore = 0.2f;
 
-	string[] info_base = new string[20];
+	string[] info_base = Enumerable.Repeat(string.Empty, 20).ToArray();
 	string[] info_negozi = new string[500];
 	string link_web = string.Empty;
 	string currentUrl = string.Empty;
@@ -384,7 +385,7 @@ void crea_barra_sopra()
 		ogg_z[12] = 0.895f;
 		ogg_dx[12] = 0.5f;
 		ogg_dy[12] = 0.003f;
-		ogg[11].GetComponent<Renderer>().material.renderQueue = 8500;
+		ogg[12].GetComponent<Renderer>().material.renderQueue = 8500;
 
 		ogg_x[13] = (ogg_x[8] + ogg_x[9]) * 0.5f;
 		ogg_y[13] = ogg_y[8];
@@ -520,7 +521,7 @@ void crea_barra_sopra()
 					float lat = PlayerPrefs.GetFloat("latitudine");
 					// The store-locator URL is assembled from three info_base pieces with latitude
 					// and longitude taken from PlayerPrefs. A missing key reads as 0.
-					link_web = info_base[4] + lat + "," + info_base[5] + "," + lon +
+					link_web = info_base[4] + lat.ToString(CultureInfo.InvariantCulture) + "," + info_base[5] + "," + lon.ToString(CultureInfo.InvariantCulture) +
 			info_base[6];
 
 					Debug.Log("link_web  " + link_web);
@@ -843,6 +844,8 @@ void crea_barra_sopra()
 		if (w.error != null)
 		{
 			Debug.Log("Error ..info_base " + w.error);
+			errore_connessione = 1;
+			errore_mesh_testo_txt = "non trovo info base";
 		}
 		else
 		{
@@ -859,9 +862,8 @@ void crea_barra_sopra()
 					if (line.Contains("#valore_scala "))
 					{
 						line = line.Replace("#valore_scala ", string.Empty);
-						// float.Parse uses the current culture, so a decimal separator that does
-						// not match it throws and stops the rest of the read.
-						scala_generale_oggetti_3d = float.Parse(line);
+						// The scale is written with a decimal point, whatever the device's locale.
+						scala_generale_oggetti_3d = float.Parse(line, CultureInfo.InvariantCulture);
 						PlayerPrefs.SetFloat("scala_generale_oggetti_3d", scala_generale_oggetti_3d);
 					}
 					else if (line.Contains("&negozi"))
@@ -1021,9 +1023,9 @@ void crea_barra_sopra()
 								numero_riga = numero_riga + 1;
 								// Features are stored in blocks of ten per product, at index
 								// product*10 + line. crea_lista_verticale reads only offsets 1 to
-								// 9, so the first feature line, at offset 0, is never shown, and a
-								// tenth or later line spills into the next product's block.
-								oggetto_lista_verticale_caratteristiche_str[numero_riga + numero_elenco_tipologia * 10] = line;
+								// 9, so the first line, at offset 0 (the model path), is never
+								// shown, and lines past the tenth are dropped.
+								if (numero_riga < 10) oggetto_lista_verticale_caratteristiche_str[numero_riga + numero_elenco_tipologia * 10] = line;
 							}
 						}
 					}
@@ -1343,8 +1345,11 @@ void crea_barra_sopra()
 	/// </summary>
 	IEnumerator carica_image(int num, string path2)
 	{
+		GameObject grafica = oggetto_lista_verticale_grafica[num];
 		WWW www = new WWW(path2);
 		yield return www;
+		// A row destroyed meanwhile belongs to a list that was rebuilt; its image is not wanted.
+		if (grafica == null) yield break;
 		oggetto_lista_verticale_grafica_dx[num] = 512;
 		oggetto_lista_verticale_grafica_dy[num] = 512;
 		if (www.isDone)

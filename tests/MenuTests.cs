@@ -42,6 +42,19 @@ public class MenuTests
     }
 
     [Fact]
+    public void AListOfFiftyOneProductsShowsEveryImageAndKeepsEachProductsLinesToItself()
+    {
+        string list = "#Divano Lungo\ndivani/lungo\n" + string.Concat(Enumerable.Range(1, 11).Select(k => "riga " + k + "\n"))
+            + string.Concat(Enumerable.Range(1, 50).Select(k => "#Divano " + k + "\ndivani/d" + k + "\n$divano_aria.jpg\n"));
+        using var server = Catalogue.Serve(out string url, ("produttore_associato/elenco_categorie/elenco_categorie.php", "elenco categorie\nDivani\n"),
+            ("produttore_associato/elenco_prodotti/elenco_Divani.php", list), ("produttore_associato/elenco_prodotti/Divani/divano_aria.jpg", null));
+        Program.Run("--server", url, "menu_principale", "frames:3", "tap:avvia", "frames:3", "tap:lista 0", "frames:6");
+        Assert.Equal(string.Concat(Enumerable.Range(1, 9).Select(k => "riga " + k + "\n")), Text("ARCamera/lista 0/oggetto_lista_verticale_testo 2 0"));
+        Assert.Equal("", Text("ARCamera/lista 1/oggetto_lista_verticale_testo 2 1"));
+        Assert.Equal("divano_aria.jpg", Image(50));
+    }
+
+    [Fact]
     public void AProductHandsItselfToTheArView()
     {
         Categories();
