@@ -625,7 +625,7 @@ void Start ()
           }
 		  
 		  num_txt++;
-		  if(num_txt>=149)i=100000;
+		  if(num_txt>=150)i=100000;
 		  txt2 = string.Empty;
 		}  
 		else
