@@ -79,7 +79,7 @@ public class GUI_2d_scroll : MonoBehaviour
 	public float pos_x_oggetto;
 	public float pos_z_oggetto;
 	public float pos_ry_oggetto;
-	float v_float5;
+	float differenza_angolo;
 
 	int[] caricata_texture=new int[300];
 	string path=string.Empty;
@@ -275,7 +275,7 @@ public class GUI_2d_scroll : MonoBehaviour
 				float hypotenuse_diff = current_distance2 - current_distance_old2;
 
 				AngleDifference(angolo1,angolo1o);
-				pos_ry_oggetto=pos_ry_oggetto+v_float5;
+				pos_ry_oggetto=pos_ry_oggetto+differenza_angolo;
 
 
 				scalatura_oggetto=scalatura_oggetto+hypotenuse_diff*0.001f ;
@@ -287,19 +287,19 @@ public class GUI_2d_scroll : MonoBehaviour
 
 	}
 	/// <summary>
-	/// Result is left in v_float5, not returned; the caller adds it to the model's rotation.
+	/// Result is left in differenza_angolo, not returned; the caller adds it to the model's rotation.
 	/// </summary>
 	void AngleDifference( float angle1, float angle2)
 	{
-		// Wraps the signed difference into (-360, 360) through v_float5; truncating division keeps
-		// the sign of the input, e.g. -370 gives -10.
+		// Wraps the signed difference into (-360, 360) through differenza_angolo; truncating division
+		// keeps the sign of the input, e.g. -370 gives -10.
 		modulo((angle2-angle1),360);
 		// Adding 540 and wrapping again, then subtracting 180, maps the difference into [-180,
 		// 180): 350 gives (350+540)%360-180 = -10.
-		float n=v_float5+540;
+		float n=differenza_angolo+540;
 		modulo(n,360);
 
-		v_float5=v_float5-180;
+		differenza_angolo=differenza_angolo-180;
 
 	}
 	/// <summary>
@@ -308,8 +308,8 @@ public class GUI_2d_scroll : MonoBehaviour
 	/// </summary>
 	void modulo(float va,float tipo)
 	{
-		int segno=(int) (va/tipo);
-		v_float5=(va-segno*tipo);
+		int quoziente=(int) (va/tipo);
+		differenza_angolo=(va-quoziente*tipo);
 
 
 	}
@@ -712,8 +712,8 @@ public class GUI_2d_scroll : MonoBehaviour
 			conta2=0;
 
 			for (int mm=1;mm<=19;mm++) {
-				string dddd=oggetto_lista_verticale_colori [mm+(che_selezione_mesh*20)];
-				if(dddd!=string.Empty)
+				string item_colori=oggetto_lista_verticale_colori [mm+(che_selezione_mesh*20)];
+				if(item_colori!=string.Empty)
 				{
 					conta=conta+1;
 					if (conta>colori_per_riga-1) {
@@ -1166,14 +1166,14 @@ public class GUI_2d_scroll : MonoBehaviour
 						if (numero_elenco_tipologia + 1 >= scala_oggetto_base.Length) {
 							break;
 						}
-						string zz3 = sLine.Replace ("#",string.Empty);
+						string info_titolo = sLine.Replace ("#",string.Empty);
 						numero_elenco_tipologia = numero_elenco_tipologia + 1;
 
 						scala_oggetto_base[numero_elenco_tipologia]=1;
 
 
-						elenco_tipologia [numero_elenco_tipologia] = zz3;
-						oggetto_lista_verticale_str [numero_elenco_tipologia] = zz3;
+						elenco_tipologia [numero_elenco_tipologia] = info_titolo;
+						oggetto_lista_verticale_str [numero_elenco_tipologia] = info_titolo;
 
 						contanumeroverticale_colore = -1;
 						trovato_colore = -1;
