@@ -333,7 +333,6 @@ public class GUI_2d_scroll : MonoBehaviour
 		GUI.skin=skin_scrittura;
 		float dim_txt=risoluzione_y/16;
 		GUI.skin.label.fontSize=(int) dim_txt;
-		float stampa_ar=risoluzione_y-altezza_base;
 
 		float x_messaggio=risoluzione_x*0.45f;
 		float y_messaggio=0.7f;
@@ -623,9 +622,6 @@ public class GUI_2d_scroll : MonoBehaviour
 			}
 
 		}
-
-		float dimyy2=gui_ar_x [7]+gui_ar_dx [7]*0.25f;
-		float dx_logo_03=gui_ar_dx [7]-gui_ar_dx [7]*0.5f;
 
 		if (premuto_info==1) {
 			GUI.DrawTexture (new Rect (0, altezza_base*1.1f , risoluzione_x, risoluzione_y*0.35f), texture_base_scroll, ScaleMode.ScaleAndCrop, true);
@@ -1096,7 +1092,6 @@ public class GUI_2d_scroll : MonoBehaviour
 					// Info lines follow a "#" header naming the model file until the next "#"
 					// line; at most 30 are kept.
 					if (sLine.Contains ("#"+nome_file_uso_info)) {
-						string zz3 = sLine.Replace ("#",string.Empty);
 						trovato_tipologia = 1;
 
 					} else {

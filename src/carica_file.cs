@@ -202,7 +202,6 @@ public class carica_file : MonoBehaviour
                         obj_new[j].transform.localPosition = new Vector3(f1, f2, f3);
                         obj_new[j].transform.localEulerAngles = new Vector3(f4, f5, f6);
                         Mesh mesh = obj_new[j].GetComponent<MeshFilter>().mesh;
-                        int i = -1;
                         mesh.Clear();
                         Vector3[] vertices0 = new Vector3[numero_vertici + 1];
                         Vector2[] uv0 = new Vector2[numero_vertici + 1];
@@ -232,7 +231,7 @@ public class carica_file : MonoBehaviour
                                 }
                             }
                         }
-                        string bh = reader.ReadLine(); string hb = reader.ReadLine();
+                        reader.ReadLine(); reader.ReadLine();
                         mesh.vertices = vertices0;
                         mesh.uv = uv0;
                         mesh.triangles = triangles0;

@@ -137,8 +137,7 @@ void Start ()
 		risoluzione_x = Screen.width;
         risoluzione_y = Screen.height;
 		
-    	float float_x = risoluzione_x;
-    	rapporto_risoluzione = float_x / risoluzione_y;
+    	rapporto_risoluzione = risoluzione_x / risoluzione_y;
     	spostamento_sx = rapporto_risoluzione / (4.0f/3.0f);
 		spostamento_sx2 = rapporto_risoluzione - (4.0f/3.0f);
 		
@@ -157,9 +156,6 @@ void Start ()
 		GUI.skin.textField.alignment = TextAnchor.MiddleCenter;
 			
 		GUI.skin.textField.fontSize = (int)(risoluzione_y / 20.0f);
-		
-		float mx = Input.mousePosition.x;
-		float my = Input.mousePosition.y;
 		
 		dato = dato +1;
 		
@@ -533,8 +529,6 @@ void Start ()
 	void click_3d()
 	{
 		che_menu_attivato = -1;
-		
-		float spostamento_scala=0.15f;
 		
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit;

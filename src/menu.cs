@@ -460,8 +460,7 @@ void crea_barra_sopra()
 			{
 				if (hit.collider.name == "barra sopra indietro")
 				{
-					int cali = 0;
-					if (tipologia_lista == 1 && cali == 0)
+					if (tipologia_lista == 1)
 					{
 						StartCoroutine(leggi_categorie_generale());
 					}
@@ -674,15 +673,6 @@ void crea_barra_sopra()
 
 			_errorMessage = null;
     }
-		int dx_risoluzione = (int)risoluzione_x - 2;
-		int dy_risoluzione = (int)risoluzione_y - 2;
-		float rapporto_x = 1;
-		float dpi2 = Screen.dpi;
-		rapporto_x = 1;
-
-		int webView_x = (int)(risoluzione_x * 0.25f / rapporto_x);
-		int webView_x2 = (int)(risoluzione_x * 0.75f / rapporto_x);
-
 		if (_webView != null)
 		{
 
@@ -1301,7 +1291,6 @@ void crea_barra_sopra()
 			touch_y[i] = t.position.y;
 		}
 
-		int no_click_scroll = 0;
 		if (touch_x[0] > 0)
 		{
 			Ray ray = Camera.main.ScreenPointToRay(new Vector3(touch_x[0], touch_y[0], 0));
